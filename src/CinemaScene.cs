@@ -507,7 +507,8 @@ public class CinemaScene : BaseMenu
 
     public void Restart ()
     {
-        
+        MenuManager.Instance.PushMenu(GameManager.GameState.CinemaScene);
+        SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
     }
 
     public void MainItemLockBtnCallBack ()

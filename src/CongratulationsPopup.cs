@@ -82,7 +82,8 @@ public class CongratulationsPopup : BaseMenu
 
     public void HomeBtnCallBack()
     {       
-
+        SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
+        MenuManager.Instance.PopMenuToState(GameManager.GameState.MainMenu);
     }
 
     public void RetryBtnCallBack()

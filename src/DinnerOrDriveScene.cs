@@ -1,5 +1,4 @@
 using UnityEngine;
-using GAF.Loaders;
 using GAF.Core;
 
 /// <summary>

@@ -239,8 +239,8 @@ public class DressupForDate : BaseMenu
 
 	public void LevelCompleteBtnCallBack()
 	{
-        // unlock level 2
-        GameManager.Instance.gameStats.IsLevel2locked = "False";
+        // unlock level 3
+        GameManager.Instance.gameStats.IsLevel3locked = "False";
         MenuManager.Instance.PushMenu(GameManager.GameState.CongratulationsPopup);
     }
 

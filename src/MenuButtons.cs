@@ -78,11 +78,11 @@ public class MenuButtons : MonoBehaviour
 
     public void SfxBtnCallback()
     {
-        // Swaps only the sfx icon; no sfx state is saved, and turning sfx on unmutes the oneshot
-        // source.
+        // Swaps the sfx icon and mutes or unmutes the oneshot source; no sfx state is saved.
         if (sfxBtn.sprite == sfxOnSprite)
         {
             sfxBtn.sprite = sfxOffSprite;
+            SoundManager.Instance.oneshot.mute = true;
         } else
         {
             sfxBtn.sprite = sfxOnSprite;

@@ -306,7 +306,7 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                     // Calls playReverse a second time on the same menu.
                     RingDecorat.Instance.sideMenuMain.GetComponent<TransitionMove>().playReverse();
                 }
-                else if (this.transform.name == "jewels")
+                else if (this.transform.name == "Jewels")
                 {
                     RingDecorat.Instance.sideBars[1].SetActive(true);
                     RingDecorat.Instance.sideBars[1].GetComponent<TransitionMove>().playForward();
