@@ -72,7 +72,7 @@ namespace GAFInternal.Objects
     {
         public IGAFObjectImpl impl { get { return this; } }
         public Vector3[] initialVertices { get; set; }
-        public GAFObjectSerializedProperties serializedProperties { get; set; } = new GAFObjectSerializedProperties();
+        public GAFObjectSerializedProperties serializedProperties { get; } = new GAFObjectSerializedProperties();
     }
 }
 
