@@ -16,7 +16,7 @@ public abstract class Transition : MonoBehaviour
     bool hasPlayed, isPlaying, isReverse;
     float time;
 
-    protected void OnEnable()
+    void OnEnable()
     {
         if (!hasPlayed)
         {
@@ -42,7 +42,7 @@ public abstract class Transition : MonoBehaviour
         time = 0;
     }
 
-    protected void Update()
+    void Update()
     {
         if (!isPlaying)
         {

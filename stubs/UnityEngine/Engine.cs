@@ -329,6 +329,7 @@ namespace UnityEngine
             {
                 object value = f.GetValue(c);
                 if (value is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
+                else if (value is Events.UnityEvent ev) f.SetValue(c, ev.Copy(t => t is Object k && map.TryGetValue(k, out Object m) ? m : t));
                 else if (value is Array array && !(f.DeclaringType.Namespace ?? "").StartsWith("UnityEngine"))
                 {
                     var copy = (Array)array.Clone();

@@ -20,6 +20,15 @@ namespace UnityEngine.Events
         {
             foreach (UnityAction call in listeners.ToArray()) call();
         }
+
+        /// <summary>A copy for Instantiate, its listeners pointing at the copied objects.</summary>
+        internal UnityEvent Copy(Func<object, object> map)
+        {
+            var copy = (UnityEvent)Activator.CreateInstance(GetType());
+            foreach (UnityAction call in listeners)
+                copy.listeners.Add(call.Target == null ? call : (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), map(call.Target), call.Method));
+            return copy;
+        }
     }
 }
 
