@@ -14,15 +14,14 @@ public class CafeteriaTests
     {
         CafeteriaItems item = Item<CafeteriaItems>(go, name);
         item.myCollider = target;
-        item.enabled = on;
+        item.enabled = on; // the scene keeps the later steps' items off
         return item;
     }
 
-    static CakeMakingController Tool(GameObject go, string name, GameObject target)
+    static void Tool(GameObject go, string name, GameObject target)
     {
         CakeMakingController tool = Item<CakeMakingController>(go, name);
         tool.itemDropBase = tool.itemToRub = target;
-        return tool;
     }
 
     /// <summary>The cafeteria level as the map opens it, its draggables on the grid.</summary>
@@ -33,7 +32,7 @@ public class CafeteriaTests
         Engine.Step();
         menus.PushMenu(GameManager.GameState.CafeScene);
         var c = UnityEngine.Object.FindObjectOfType<CafeteriaScene>();
-        c.startPopupText = "Hi";
+        c.startPopupText = "Hi"; // set in the inspector
         Only(c, c.mainGrid, c.tray, c.popupTextLabel.gameObject, c.mainGridItems[0].gameObject,
             c.mainGridItems[1].gameObject, c.cupCakeDragable, c.saladDragable, c.pizzaDragable);
         c.pizzaBar.AddComponent<TransitionMove>();

@@ -65,7 +65,7 @@ public class MobileActivityTests
         Engine.Step();
         Engine.Drag(texts[0].gameObject, new Vector3(100, 500, 0));
         Assert.False(m.handIcon.activeSelf);
-        try { Assert.Equal(Vector3.zero, texts[0].transform.position); } catch (Exception e) { Console.WriteLine("EXC " + e); }
+        Assert.Equal(Vector3.zero, texts[0].transform.position);
         Assert.Null(texts[0].GetComponent<Image>().sprite);
         for (int i = 0; i < 5; i++) Engine.Drag(texts[i].gameObject, new Vector3(100 * i, 500, 0));
         Assert.Equal(texts[4].yellowSprite, texts[4].GetComponent<Image>().sprite);

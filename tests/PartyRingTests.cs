@@ -143,6 +143,7 @@ public class PartyRingTests
             Engine.Drag(decor[i].gameObject, Vector3.zero);
             Engine.Run(1);
             Assert.True(ring.sideBars[i].activeSelf);
+            Assert.Equal(In, ring.sideBars[i].transform.localPosition);
             Assert.Equal(Vector3.zero, ring.sideMenuMain.transform.localPosition);
         }
         Assert.False(ring.sideBars[3].activeSelf);
