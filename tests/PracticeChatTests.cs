@@ -15,8 +15,8 @@ public class PracticeChatTests
         Scene.Boot();
         var s = Scene.Make<PracticeScene>("Practice");
         Scene.Make<TransitionMove>("Girl").transform.SetParent(s.startAnimation.transform);
+        // The scene's start: an empty bar in its frame, hidden buttons, only the full jump open.
         s.progressBar.transform.SetParent(new GameObject("Bar").transform);
-        // The scene's start: empty bar, hidden buttons, only the full jump open.
         s.progressBar.fillAmount = 0;
         Button[] down = { s.fullJumpDownBtn, s.leftJumpDownBtn, s.rightJumpDownBtn, s.sideJumpDownBtn };
         UnityAction[] jumps = { s.FullJumpDownBtnCallBack, s.LeftJumpDownBtnCallBack, s.RightJumpDownBtnCallBack, s.SideJumpDownBtnCallBack };
