@@ -56,9 +56,9 @@ public class PopCornMiniGame : MonoBehaviour
         // Each blast adds a tenth of the bar, so the bar is full at the 10th blast, which is when
         // the game ends.
         progressBar.fillAmount += 0.1f ;
-        // The check uses >= so that corns still falling do not trigger the end again. Any further
-        // clicks still add to the fill, which is clamped at 1.
-        if(cornsBlasted >= 10)
+        // The game ends at the 10th blast only, so corns clicked before it closes do not trigger the
+        // end again. Any further clicks still add to the fill, which is clamped at 1.
+        if(cornsBlasted == 10)
         {
             CancelInvoke("SpawnCorns");
             Invoke("PopMenu", 1);

@@ -172,6 +172,7 @@ public class RomanticDinnerScreen : BaseMenu
     public void TurnOnFlames()
     {
         flames.SetActive(true);
+        LevelCompleteChecker();
         matchStick.GetComponent<TransitionMove>().playReverse();
         // Hides the matchstick 2.5 seconds later, after its reverse move has had time to play.
         Invoke("TurnOffMatchstick", 2.5f);

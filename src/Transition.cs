@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 /// <summary>
-/// Shared timing of the tweens: after delay, runs from begin to end (playForward) or back
-/// (playReverse) over duration, then raises onFinished. A tween enabled before it has ever played
-/// plays forward.
+/// Shared timing of the tweens: a play turns the tween on and, after delay, runs it from where it
+/// stands on to end (playForward) or back to begin (playReverse), a full run per duration, then
+/// raises onFinished. A tween enabled before it has ever played plays forward.
 /// </summary>
 public abstract class Transition : MonoBehaviour
 {
@@ -15,6 +15,8 @@ public abstract class Transition : MonoBehaviour
 
     bool hasPlayed, isPlaying, isReverse;
     float time;
+    // Where the tween stands, 0 being begin and 1 end.
+    protected float position;
 
     void OnEnable()
     {
@@ -40,6 +42,7 @@ public abstract class Transition : MonoBehaviour
         isPlaying = true;
         isReverse = reverse;
         time = 0;
+        enabled = true;
     }
 
     void Update()
@@ -53,9 +56,10 @@ public abstract class Transition : MonoBehaviour
         {
             return;
         }
-        float t = System.Math.Min((time - delay) / duration, 1f);
-        Apply(isReverse ? 1 - t : t);
-        if (t >= 1)
+        float step = System.Math.Min(Time.deltaTime, time - delay) / duration;
+        position = isReverse ? System.Math.Max(position - step, 0f) : System.Math.Min(position + step, 1f);
+        Apply(position);
+        if (position == (isReverse ? 0 : 1))
         {
             isPlaying = false;
             onFinished.Invoke();
@@ -77,6 +81,7 @@ public class TransitionMove : Transition
 
     public void resetPositionToBegin()
     {
+        position = 0;
         transform.localPosition = begin;
     }
 }

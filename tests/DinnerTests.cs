@@ -39,11 +39,6 @@ public class DinnerTests
         d.CandleBtnCallBack();
         Assert.False(d.maincandle.GetComponent<Button>().enabled);
         Assert.True(d.matchStickButton.activeSelf);
-        d.MatchstickBtnCallBack();
-        d.TurnOnFlames(); // the matchstick animation's event
-        Engine.Run(2.6f);
-        Assert.False(d.matchStick.activeSelf);
-
         d.GiftBtnCallBack();
         Image box = Choice(), lid = Choice(), bow = Choice();
         d.miniGameBoxBtnCallBack();
@@ -70,7 +65,13 @@ public class DinnerTests
         d.BottleBtnCallBack();
         Assert.False(d.levelCompleted.activeSelf);
         d.SpeakerBtnCallBack();
+        // The matchstick last: level complete shows once its flames are on.
+        d.MatchstickBtnCallBack();
+        Assert.False(d.levelCompleted.activeSelf);
+        d.TurnOnFlames(); // the matchstick animation's event
         Assert.True(d.levelCompleted.activeSelf);
+        Engine.Run(2.6f);
+        Assert.False(d.matchStick.activeSelf);
 
         d.LevelCompleteBtnCallBack();
         Assert.True(d.endScenePanel.activeSelf);

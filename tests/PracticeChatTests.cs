@@ -98,7 +98,13 @@ public class PracticeChatTests
             var c = go.AddComponent<ChattingController>();
             c.messagesForMovie = new GameObject[3];
             Scene.Fill(c, typeof(TransitionScale));
-            foreach (GameObject m in c.messagesForMovie) m.SetActive(false);
+            foreach (GameObject m in c.messagesForMovie)
+            {
+                m.SetActive(false);
+                var move = m.AddComponent<TransitionMove>(); // the push-up move waits off
+                move.enabled = false;
+                move.end = new Vector3(0, 100, 0);
+            }
             c.girlMsgNumber = new[] { 0 };
             c.startMapLevel = 2;
         }
@@ -118,8 +124,16 @@ public class PracticeChatTests
         Engine.Run(5);
         Assert.True(messages[1].activeSelf);
         Assert.Equal(SoundManager.Instance.mobileBell, SoundManager.Instance.oneshot.lastOneShot);
+        // A shown bubble rises at the first push-up after it shows and stays up through the next.
+        Vector3 up = new Vector3(0, 100, 0);
+        Engine.Run(1.1f);
+        Assert.Equal(up, messages[0].transform.localPosition);
+        Assert.Equal(Vector3.zero, messages[1].transform.localPosition);
+        Engine.Run(4);
+        Assert.Equal(up, messages[0].transform.localPosition);
+        Assert.NotEqual(up, messages[1].transform.localPosition);
 
-        Engine.Run(8.8f);
+        Engine.Run(3.7f);
         Assert.True(messages[2].activeSelf);
         Assert.NotEqual(State.CinemaScene, GameManager.Instance.currentState);
         Engine.Run(0.2f);
@@ -130,12 +144,11 @@ public class PracticeChatTests
     public void MessagingPanelPopsBubblesOneAfterAnotherWithBellsThenTheCongratulations()
     {
         Scene.Boot();
-        var p = Scene.Make<MessagingPanel>("Messages");
+        GameObject panel = Scene.Prefab("Messages");
+        var p = Scene.Fill(panel.AddComponent<MessagingPanel>());
         AudioSource sound = SoundManager.Instance.oneshot;
-        // The placeholder bubbles play once as they wake; the scene's bubbles wait hidden, so the
-        // tween-end events are wired once that first play is over, before the background's ends.
-        p.bgTween.duration = 2;
-        Engine.Run(1.1f);
+        // As the scene holds them: the background slides in as it shows, the bubbles wait off,
+        // and the tween-end events are wired.
         TransitionScale[] bubbles = { p.msg1Tween, p.msg2Tween, p.msg3Tween, p.msg4Tween, p.msg5Tween, p.msg6Tween, p.msg7Tween };
         UnityAction[] ends = { p.Message1PopCallback, p.Message2PopCallback, p.Message3PopCallback, p.Message4PopCallback, p.Message5PopCallback, p.Message6PopCallback, p.EndScene };
         string log = "";
@@ -146,7 +159,9 @@ public class PracticeChatTests
             int n = i + 1;
             bubbles[i].onFinished.AddListener(ends[i]);
             bubbles[i].onFinished.AddListener(() => { log += n; popped.Add(Time.time); });
+            bubbles[i].enabled = false;
         }
+        panel.SetActive(true);
 
         float end = Time.time + 30;
         while (GameManager.Instance.currentState != State.CongratulationsPopup && Time.time < end)

@@ -8,9 +8,16 @@ public class SoundTests
 
     static MenuButtons Buttons()
     {
-        MenuButtons buttons = Scene.Make<MenuButtons>("MenuButtons");
+        GameObject go = Scene.Prefab("MenuButtons");
+        MenuButtons buttons = Scene.Fill(go.AddComponent<MenuButtons>());
         buttons.soundBtn.sprite = buttons.soundOnSprite; // the scene shows both on
         buttons.sfxBtn.sprite = buttons.sfxOnSprite;
+        foreach (TransitionMove item in buttons.btns) // the slide-out items wait off, at begin
+        {
+            item.enabled = false;
+            item.end = new Vector3(0, 120, 0);
+        }
+        go.SetActive(true);
         Engine.Step();
         return buttons;
     }
@@ -47,9 +54,9 @@ public class SoundTests
         Assert.Equal(buttons.sfxOnSprite, buttons.sfxBtn.sprite);
         Assert.False(Sound.oneshot.mute);
 
-        Engine.Run(1f); // the placeholder tweens end their first play at (0,0,0)
         TransitionMove btn = buttons.btns[0];
-        btn.end = new Vector3(0, 120, 0);
+        Engine.Run(1.1f);
+        Assert.Equal(btn.begin, btn.transform.localPosition);
         buttons.MenuBtnCallback();
         Engine.Run(1.1f);
         Assert.Equal(btn.end, btn.transform.localPosition);
