@@ -163,6 +163,7 @@ public class CafeteriaScene : BaseMenu
     /// </summary>
     public void StartPopupCrossBtnCallBack()
     {
+        CancelInvoke("StartTypingPopupText");
         startPopup.playReverse();
         SoundManager.Instance.BGM.volume = 0.9f;
         SoundManager.Instance.oneshot.Stop();

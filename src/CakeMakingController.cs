@@ -138,13 +138,15 @@ public class CakeMakingController : MonoBehaviour , IDragHandler, IBeginDragHand
                     Mixer.Instance.nextButton.SetActive(true);
                     SoundManager.Instance.Play_OneShot(SoundManager.Instance.sparkles);
                     GameManager.Instance.taskCompleteParticle.Play();
-                    // The item is turned off a few lines below, so this turn-off after 5 s repeats
-                    // the same state.
+                    // The mixer tool stays in the bowl for 5 s, so its mixer animation can play there.
                     Invoke("RemoveMixerTool", 5);
 
                 }
-                    // Every item accepted here is turned off at once, whatever its name.
-                    gameObject.SetActive(false);
+                    // Every other item accepted here is turned off at once.
+                    if (transform.name != "mixer tool")
+                    {
+                        gameObject.SetActive(false);
+                    }
 
                    
                     if (transform.name == "tray")

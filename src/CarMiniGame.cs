@@ -71,9 +71,8 @@ public class CarMiniGame : BaseMenu
 
 	void Start () {
          GameManager.Instance.googleAnalytic.LogScreen("Car Scene");
-        // Scrolling and the timer begin as soon as the scene starts, even before the countdown has
-        // finished.
-        gameStart = true;
+        // Scrolling and the timer wait for the countdown, which calls StartGame when it finishes.
+        gameStart = false;
         // bg4 counts as the top tile at start, so the tiles must be laid out with bg4 highest in
         // the scene.
         lastTile = bg4;
@@ -136,6 +135,7 @@ public class CarMiniGame : BaseMenu
     {
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
         gameOverPopUp.SetActive(true);
+        gameStart = false;
     }
 
     public void Restart()

@@ -234,6 +234,7 @@ public class CarRepair : BaseMenu
 
     public void StartPopupCrossBtnCallBack()
     {
+        CancelInvoke("StartTypingPopupText");
         startPopup.playReverse();
         // Stops the intro voice-over if the popup is closed early.
         SoundManager.Instance.oneshot.Stop();

@@ -315,10 +315,12 @@ public class CarRepairItem : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
 	void OnTriggerStay2D(Collider2D other){
 		if(other.name == itemToRub.name && actionOnItem == ActionOnItem.DragRubExit && userRub){
 			
-			// This runs every physics step while rubbing, so InvokeRepeating is queued many times
-			// over. The progress rate therefore depends on how many invokes are pending, not only
-			// on timeToCompleteRubbing.
-			InvokeRepeating ("StartFillingBar", 0.0f, timeToCompleteRubbing);
+			// This runs every physics step while rubbing; isRubbing keeps it to one repeat, so the
+			// bar fills at the pace of timeToCompleteRubbing.
+			if (!isRubbing) {
+				isRubbing = true;
+				InvokeRepeating ("StartFillingBar", 0.0f, timeToCompleteRubbing);
+			}
 			if (transform.name == "Brush") {
 				Color tempColor = CarRepair.Instance.dirtOnCar.GetComponent<Image> ().color;
 				// Dirt fades by 0.001 alpha per physics step of contact, so full fade takes about
@@ -360,7 +362,7 @@ public class CarRepairItem : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                 CancelInvoke("StartFillingBar");
                 Invoke("ResetBarFiller", .2f);
                 Vector3 tempPos = GetComponent<RectTransform>().localPosition;
-                GetComponent<RectTransform>().localPosition = startPosition;
+                GetComponent<RectTransform>().position = startPosition;
 
                 if (transform.name == "Brush") {
                     SoundManager.Instance.Play_OneShot(SoundManager.Instance.sparkles);

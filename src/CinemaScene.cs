@@ -141,6 +141,7 @@ public class CinemaScene : BaseMenu
 
     public void StartPopupCrossBtnCallBack()
     {
+        CancelInvoke("StartTypingPopupText");
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
         SoundManager.Instance.BGM.volume = 0.9f;
         startPopup.playReverse();
@@ -428,8 +429,14 @@ public class CinemaScene : BaseMenu
     void CloseGiftPopUp ()
     {
         giftPopUp.GetComponent<TransitionScale>().playReverse();
-        giftPopUp.SetActive(false);
+        // Hidden once its reverse scale has played.
+        Invoke("TurnOffGiftPopUp", giftPopUp.GetComponent<TransitionScale>().duration);
         chat.SetActive(true);
+    }
+
+    void TurnOffGiftPopUp ()
+    {
+        giftPopUp.SetActive(false);
     }
 
     public void TakListButtonClicked()

@@ -135,8 +135,7 @@ public class DragAndDropObjectPartyDress : MonoBehaviour, IDragHandler, IBeginDr
             {
                 if (DressUpForparty.Instance.isShirtHandActive == false)
                 {
-                    // The shirt shares the dress hint hand.
-                    DressUpForparty.Instance.dressHand.SetActive(true);
+                    DressUpForparty.Instance.shirtHand.SetActive(true);
                 }
             }
             else if (transform.name == "Hair")
@@ -213,8 +212,7 @@ public class DragAndDropObjectPartyDress : MonoBehaviour, IDragHandler, IBeginDr
                 if (DressUpForparty.Instance.isShirtHandActive == false)
                 {
                     DressUpForparty.Instance.isShirtHandActive = true;
-                    // Placing the shirt hides and retires the dress hint hand it shares.
-                    DressUpForparty.Instance.dressHand.SetActive(false);
+                    DressUpForparty.Instance.shirtHand.SetActive(false);
                 }
             }
             else if (transform.name == "Hair")
@@ -331,9 +329,7 @@ public class DragAndDropObjectPartyDress : MonoBehaviour, IDragHandler, IBeginDr
             {
                 CancelInvoke("StartFillingBar");
                 Invoke("ResetBarFiller", 0.2f);
-                // Uses localPosition with a value saved as a world position; the two agree only
-                // when the parent's space lines up with world space.
-                this.GetComponent<RectTransform>().localPosition = this.startPosition;
+                this.GetComponent<RectTransform>().position = this.startPosition;
 
             }
         }

@@ -22,6 +22,7 @@ public class Level6 : BaseMenu {
 
 	public void StartPopupCrossBtnCallBack()
 	{
+		CancelInvoke("StartTypingPopupText");
 		// Closing the popup restores the music volume and stops the narration before the animation
 		// starts half a second later.
 		startPopup.playReverse();

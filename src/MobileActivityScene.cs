@@ -219,8 +219,7 @@ public class MobileActivityScene : MonoBehaviour {
     {
         mobileHomePanel.SetActive(false);
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.sparkles);
-        DressUpForparty.Instance.mobileActivity.SetActive(false);
-        DressUpForparty.Instance.dressUpPanel.SetActive(true);
+        mobileMessagesPanel.SetActive(true);
 
     }
 
@@ -271,13 +270,18 @@ public class MobileActivityScene : MonoBehaviour {
     }
 
     /// <summary>
-    /// The popup is disabled in the same frame, so the reverse scale tween is not seen.
+    /// The popup is disabled once its reverse scale tween has played.
     /// </summary>
     void CloseGiftPopUp()
     {
         giftPopUp.GetComponent<TransitionScale>().playReverse();
-        giftPopUp.SetActive(false);
+        Invoke("TurnOffGiftPopUp", giftPopUp.GetComponent<TransitionScale>().duration);
         PlayWaitingClip();
+    }
+
+    void TurnOffGiftPopUp()
+    {
+        giftPopUp.SetActive(false);
     }
 
     void PlayWaitingClip()

@@ -94,15 +94,14 @@ public class Oven : MonoBehaviour {
         }
         else if(isSmilyOnEndPosition)
         {
-            // Any x of at least 72.24 is also at least -37, so the sad branch below never runs
-            // once smilyChangeOn is set.
-            if (smily.transform.position.x >= -37 && smilyChangeOn)
-            {
-                smily.GetComponent<Image>().sprite = happy;
-            }
-            else if (smily.transform.position.x >= 72.24f && smilyChangeOn)
+            // The further threshold is checked first: happy from x -37, sad from x 72.24.
+            if (smily.transform.position.x >= 72.24f && smilyChangeOn)
             {
                 smily.GetComponent<Image>().sprite = sad;
+            }
+            else if (smily.transform.position.x >= -37 && smilyChangeOn)
+            {
+                smily.GetComponent<Image>().sprite = happy;
             }
 
             if(smily.transform.position == smilyEndPosition.transform.position && !isSceneDone)

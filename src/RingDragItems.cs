@@ -209,7 +209,7 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
             {
                 if (!DressUpForparty.Instance.isShirtHandActive)
                 {
-                    DressUpForparty.Instance.dressHand.SetActive(true);
+                    DressUpForparty.Instance.shirtHand.SetActive(true);
                 }
             }
             else if (this.transform.name == "Hair")
@@ -431,10 +431,7 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                     Invoke("ResetBarFiller", 0.2f);
                     Vector3 currentPos = GetComponent<RectTransform>().localPosition;
                     ;
-                    // Unlike the other snap-backs this assigns the saved world position to
-                    // localPosition; the two match only when the parent sits at the origin with no
-                    // scale.
-                    GetComponent<RectTransform>().localPosition = startPosition;
+                    GetComponent<RectTransform>().position = startPosition;
                 }
             }
         }

@@ -60,6 +60,7 @@ public class RomanticDinnerScreen : BaseMenu
     }
     public void StartPopupCrossBtnCallBack()  // btn in pop
     {
+        CancelInvoke("StartTypingPopupText");
         startPopup.playReverse();
         // Restores the background music level lowered to 0.3 while the start popup was shown.
         SoundManager.Instance.BGM.volume = 0.9f;

@@ -22,9 +22,8 @@ public class CarMiniGameTests
 
         Engine.Run(1.1f);
         Assert.Equal("3", car.gameStartCounterText.text);
-        Assert.Same(car.bg, car.lastTile); // bg fell past -1280 and went on top of bg4
-        Assert.True(car.bg.transform.localPosition.y > car.bg4.transform.localPosition.y + 1200);
-        Assert.True(car.bg2.transform.localPosition.y < 0);
+        Assert.Equal(Vector3.zero, car.bg.transform.localPosition); // the road and timer wait for Go
+        Assert.Equal(30, car.timeComplete);
         car.LeftBtnCallBack();
         Assert.Equal(new Vector3(-120, -431, 0), car.myCar.localPosition);
         car.RightBtnCallBack();
@@ -32,17 +31,35 @@ public class CarMiniGameTests
 
         Engine.Run(4);
         Assert.False(car.gameStartCounterText.gameObject.activeSelf);
+        Engine.Run(1);
+        Assert.Same(car.bg, car.lastTile); // bg fell past -1280 and went on top of bg4
+        Assert.True(car.bg.transform.localPosition.y > car.bg4.transform.localPosition.y + 1200);
+        Assert.True(car.bg2.transform.localPosition.y < 0);
+        Engine.Run(13.5f); // 30 drains at twice real time
         Assert.Equal(S.CarScene, GameManager.Instance.currentState);
-        Engine.Run(10.5f); // 30 drains at twice real time
+        Engine.Run(0.5f);
         Assert.Equal(S.CongratulationsPopup, GameManager.Instance.currentState);
         Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
-    public void RestartHomeAndNextPushTheirStates()
+    public void ACrashStopsTheRunThenRestartHomeAndNextPushTheirStates()
     {
         Scene.Boot();
         var car = Scene.Make<CarMiniGame>("CarScene");
+        car.scroll_Speed = 100;
+        car.timeComplete = 30;
+        car.gameOverPopUp.SetActive(false);
+        Engine.Step();
+        car.StartGame();
+        Engine.Run(1);
+        car.GamOver();
+        Vector3 road = car.bg.transform.localPosition;
+        Engine.Run(16);
+        Assert.True(car.gameOverPopUp.activeSelf);
+        Assert.Equal(road, car.bg.transform.localPosition);
+        Assert.NotEqual(S.CongratulationsPopup, GameManager.Instance.currentState);
+
         Time.timeScale = 0;
         car.Restart();
         Assert.Equal(S.CarScene, GameManager.Instance.currentState);

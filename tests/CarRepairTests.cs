@@ -73,10 +73,10 @@ public class CarRepairTests
         CarRepairItem screw = Tool("screw", null);
         level.dragableScrew = screw.gameObject;
         Engine.Drag(brush.gameObject, Vector3.zero, 0.2f);
-        Assert.InRange(bar.fillAmount, 0.01f, 0.99f);
+        Assert.InRange(bar.fillAmount, 0.02f, 0.03f); // a tick per timeToCompleteRubbing, the first showing the bar
         Assert.True(level.dirtOnCar.color.a < 1);
         Assert.Equal(new Vector3(1000, 0, 0), brush.transform.position);
-        Engine.Drag(brush.gameObject, Vector3.zero, 1);
+        Engine.Drag(brush.gameObject, Vector3.zero, 6.7f);
         Assert.False(level.dirtOnCar.gameObject.activeSelf);
         Assert.True(screw.enabled);
 

@@ -18,7 +18,7 @@ public class MobileActivityTests
         for (int i = 0; i < 10; i++) m.blinkingNumbers[i].name = i.ToString();
         foreach (GameObject go in m.blinkingNumbers) go.SetActive(false);
         foreach (GameObject go in m.gifts) go.SetActive(false);
-        foreach (GameObject go in new[] { m.mobileLockPanel, m.mobileHomePanel, m.mobileTextActivityPanel, m.handIcon })
+        foreach (GameObject go in new[] { m.mobileLockPanel, m.mobileHomePanel, m.mobileMessagesPanel, m.mobileTextActivityPanel, m.handIcon, dress.dressUpPanel })
             go.SetActive(false);
         Engine.Step();
         Assert.False(m.giftPopUp.activeSelf);
@@ -37,12 +37,9 @@ public class MobileActivityTests
         Assert.True(m.mobileHomePanel.activeSelf);
 
         m.MessgeIconBtnCallBack();
-        Assert.False(m.mobileHomePanel.activeSelf || dress.mobileActivity.activeSelf);
-        Assert.True(dress.dressUpPanel.activeSelf);
+        Assert.False(m.mobileHomePanel.activeSelf || dress.dressUpPanel.activeSelf);
+        Assert.True(m.mobileMessagesPanel.activeSelf && dress.mobileActivity.activeSelf);
 
-        // The phone comes back with its messages, as the dress-up brings it.
-        dress.mobileActivity.SetActive(true);
-        dress.dressUpPanel.SetActive(false);
         m.ContactIconBtnCallBack();
         Assert.True(m.mobileTextActivityPanel.activeSelf && m.mobileMessagesPanel2.activeSelf);
         Assert.False(m.mobileMessagesPanel.activeSelf);
@@ -85,10 +82,11 @@ public class MobileActivityTests
         Assert.False(m.closeGiftBox.activeSelf);
         Assert.InRange(Array.FindIndex(m.gifts, g => g.activeSelf), 0, 3);
         Engine.Run(3.1f);
-        Assert.False(m.giftPopUp.activeSelf || m.bg.activeSelf);
+        Assert.False(m.bg.activeSelf);
         Assert.True(m.waitingClip.gameObject.activeSelf);
         Assert.Equal(0.5f, SoundManager.Instance.BGM.volume);
         Engine.Run(1);
+        Assert.False(m.giftPopUp.activeSelf);
         Assert.Equal(m.endText, m.endScreenText.GetComponent<Text>().text);
         Engine.Run(5);
         Assert.Equal(GameManager.GameState.MapScreen, GameManager.Instance.currentState);

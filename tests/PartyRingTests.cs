@@ -49,7 +49,7 @@ public class PartyRingTests
         var party = Scene.Make<DressUpForparty>("DressUpForparty", typeof(TransitionMove));
         GameObject girl = Target("Girl", 0, 0);
         string[] names = { "Dress", "Hair", "Bands", "shoes", "Shirt" };
-        GameObject[] hands = { party.dressHand, party.hairHand, party.bandHand, party.shoeHand, party.dressHand };
+        GameObject[] hands = { party.dressHand, party.hairHand, party.bandHand, party.shoeHand, party.shirtHand };
         Party[] items = names.Select((n, i) => Item<Party>(n, girl, 10 * i + 10)).ToArray();
         foreach (Party p in items) p.actionOnItem = Party.ActionOnItem.SimpleDragDrop;
         Bars(party.sideMenuMain, party.sideBars);
@@ -93,6 +93,25 @@ public class PartyRingTests
         Engine.Drag(rub.gameObject, Vector3.zero, 3);
         Assert.False(rub.barFiller.activeSelf);
         Assert.Equal(0, fill.fillAmount);
+
+        // A ring item on a moved, scaled panel goes back to its start once its bar is full, while held.
+        Scene.Make<RingDecorat>("RingDecorat");
+        var panel = new GameObject("Panel");
+        panel.transform.localPosition = new Vector3(100, 0, 0);
+        panel.transform.localScale = new Vector3(2, 2, 1);
+        GameObject stone = Target("Stone", 0, 0);
+        Ring polish = Item<Ring>("Polish", stone, 10);
+        polish.transform.SetParent(panel.transform);
+        polish.actionOnItem = Ring.ActionOnItem.DragRubExit;
+        polish.timeToCompleteRubbing = 0.02f;
+        new GameObject("Fill").AddComponent<Image>().transform.SetParent(polish.barFiller.transform);
+        Engine.Step();
+        Vector3 start = polish.transform.position;
+        polish.OnBeginDrag(null);
+        Engine.Click(stone); // the pointer is on the stone, held there
+        polish.OnDrag(null);
+        Engine.Run(1.2f);
+        Assert.Equal(start, polish.transform.position);
     }
 
     [Fact]
