@@ -61,7 +61,7 @@ public class HealthCareScene : BaseMenu
     bool liquidSelected;
     public TransitionMove injectionBottle;
     public Sprite[] injectionBottleLiquidSprites;
-    int tempIndex;
+    int liquidIndex;
     public GameObject injectionLiquidGrid;
     public TransitionMove injection;
     public Sprite[] injectionLiquidSprites;
@@ -181,10 +181,10 @@ public class HealthCareScene : BaseMenu
 
     public void InjectionLiquidBtnCallBack(int index)
     {
-        // The Done button below does nothing until a liquid has been picked. tempIndex chooses the
-        // matching syringe sprite later.
+        // The Done button below does nothing until a liquid has been picked. liquidIndex chooses
+        // the matching syringe sprite later.
         liquidSelected = true;
-        tempIndex = index;
+        liquidIndex = index;
         injectionBottleLiquid.sprite = injectionBottleLiquidSprites[index];
         injectionBottle.playForward();
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.sparkles);
@@ -209,7 +209,7 @@ public class HealthCareScene : BaseMenu
     }
     void FillLiquidInInjection()
     {
-        injectionLiquid.sprite = injectionLiquidSprites[tempIndex];
+        injectionLiquid.sprite = injectionLiquidSprites[liquidIndex];
         injectionBottleLiquid.fillAmount -= .02f;
         injectionLiquid.fillAmount += .02f;
         // Float steps of 0.02 may land slightly under 1, so this compares with >= rather than

@@ -209,19 +209,19 @@ public class RomanticDinnerScreen : BaseMenu
         LevelCompleteChecker();
     }
 
-    public void MiniGameSubBoxCallBack(Image Sender)
+    public void MiniGameSubBoxCallBack(Image sender)
     {
-        miniGameBox.sprite = Sender.sprite;
+        miniGameBox.sprite = sender.sprite;
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
     }
-    public void MiniGameSubBowCallBack(Image Sender)
+    public void MiniGameSubBowCallBack(Image sender)
     {
-        miniGameBow.sprite = Sender.sprite;
+        miniGameBow.sprite = sender.sprite;
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
     }
-    public void MiniGameSubLidCallBack(Image Sender)
+    public void MiniGameSubLidCallBack(Image sender)
     {
-        miniGameLid.sprite = Sender.sprite;
+        miniGameLid.sprite = sender.sprite;
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.click);
     }
     public void MiniGameEndBtnCallBack()

@@ -21,15 +21,15 @@ namespace GAF.Core
             {
                 _State.vertices = new Vector3[4];
                 Matrix4x4 m = Matrix4x4.identity;
-                IGAFObjectImpl gameObject = _Objects[_State.id].impl;
+                IGAFObjectImpl objectImpl = _Objects[_State.id].impl;
                 m[0, 0] = _State.a;
                 m[0, 1] = _State.c;
                 m[1, 0] = _State.b;
                 m[1, 1] = _State.d;
 
-                for (int vertexIndex = 0; vertexIndex < gameObject.initialVertices.Length; ++vertexIndex)
+                for (int vertexIndex = 0; vertexIndex < objectImpl.initialVertices.Length; ++vertexIndex)
                 {
-                    _State.vertices[vertexIndex] = m.MultiplyPoint3x4(gameObject.initialVertices[vertexIndex]);
+                    _State.vertices[vertexIndex] = m.MultiplyPoint3x4(objectImpl.initialVertices[vertexIndex]);
                 }
             }
             else
