@@ -448,7 +448,7 @@ public class CafeteriaScene : BaseMenu
         levelCompleteButton.SetActive(false);
         MenuManager.Instance.PushMenu(GameManager.GameState.CongratulationsPopup);
         // Level 4 unlock is stored as the string "False", matching how gameStats keeps its flags.
-        GameManager.Instance.gameStats.IsLevel4locked = ("False");
+        GameManager.Instance.gameStats.IsLevel4locked = "False";
 
     }
     #endregion

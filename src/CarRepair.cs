@@ -359,8 +359,7 @@ public class CarRepair : BaseMenu
         if (isSideBarIn == false)
         {
             isSideBarIn = true;
-            // GetComponentsInChildren runs again on every pass and also picks up inactive... no,
-            // only active children.
+            // GetComponentsInChildren runs again on every pass and picks up only active children.
             for (int i = 0; i < sideBarMainItemBar.transform.GetComponentsInChildren<TransitionScale>().Length; i++)
             {
                 sideBarMainItemBar.transform.GetComponentsInChildren<TransitionScale>()[i].playForward();

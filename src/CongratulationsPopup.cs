@@ -16,7 +16,7 @@ public class CongratulationsPopup : BaseMenu
         SoundManager.Instance.Play_OneShot(SoundManager.Instance.congratulations);
         // The clapping loop runs on the shared otherLoop source, so it keeps playing until
         // OnDestroy stops it.
-        SoundManager.Instance.otherLoop.clip = SoundManager.Instance.clapping; ;
+        SoundManager.Instance.otherLoop.clip = SoundManager.Instance.clapping;
         SoundManager.Instance.otherLoop.Play();
     }
 

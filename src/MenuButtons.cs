@@ -66,7 +66,7 @@ public class MenuButtons : MonoBehaviour
             soundBtn.sprite = soundOffSprite;
             SoundManager.Instance.BGM.mute = true;
             SoundManager.Instance.oneshot.mute = true;
-            GameManager.Instance.gameStats.IsSoundOn = ("False");
+            GameManager.Instance.gameStats.IsSoundOn = "False";
         }else
         {
             soundBtn.sprite = soundOnSprite;
