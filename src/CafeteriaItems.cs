@@ -41,11 +41,9 @@ public class CafeteriaItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
 	}
 	public void OnEndDrag(PointerEventData eventData)
 	{
-		Vector3 curr_pos = GetComponent<RectTransform>().localPosition;
-		
-		        // Items always snap back on release. A drop only counts through the trigger that
-		        // fires while the item is being dragged.
-		        GetComponent<RectTransform>().localPosition = startPosition;
+		// Items always snap back on release. A drop only counts through the trigger that
+		// fires while the item is being dragged.
+		GetComponent<RectTransform>().localPosition = startPosition;
 	}
 
 	void OnTriggerEnter2D(Collider2D other)
@@ -70,8 +68,6 @@ public class CafeteriaItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
 					CafeteriaScene.Instance.mainGridItems [1].enabled = true;
 					CafeteriaScene.Instance.cuesForCafe [1].SetActive (true);
 					GameManager.Instance.taskCompleteParticle.Play ();
-					Vector3 curr_pos = GetComponent<RectTransform> ().localPosition;
-		
 					GetComponent<RectTransform> ().localPosition = startPosition;
 				}
 

@@ -56,7 +56,7 @@ public class CakeMakingController : MonoBehaviour , IDragHandler, IBeginDragHand
         {
             // Only one tempParent is stored on Mixer, so only one item should be dragged at a
             // time.
-            Mixer.Instance.tempParent = transform.transform.parent;
+            Mixer.Instance.tempParent = transform.parent;
 
             transform.SetParent(Mixer.Instance.finalParent);
         }
@@ -74,9 +74,6 @@ public class CakeMakingController : MonoBehaviour , IDragHandler, IBeginDragHand
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        Vector3 refreshableLocalPoint = GetComponent<RectTransform>().localPosition;
-
-
         // The mixer tool stays where it is dropped; other non-simple items go back to where the
         // drag started.
         if (actionOnItem != ActionOnItem.SimpleDragDrop && transform.name != "mixer tool")
@@ -88,7 +85,7 @@ public class CakeMakingController : MonoBehaviour , IDragHandler, IBeginDragHand
         {
             // Alpha 1 out of 255 makes the item almost invisible once it is back in its slot.
             gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 1);
-            transform.transform.SetParent(Mixer.Instance.tempParent);
+            transform.SetParent(Mixer.Instance.tempParent);
         }
 
         

@@ -124,32 +124,27 @@ public class CarRepairItem : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
 				// hand is shown again.
 				gameObject.GetComponent<Image>().color = new Color32 (255, 255, 255, 1);
 				CarRepair.Instance.brushHand.SetActive (true);
-				Vector3 temp = GetComponent<RectTransform> ().localPosition;
 				GetComponent<RectTransform> ().position = startPosition;
 			} else if (transform.name == "screw") {
 				CarRepair.Instance.tyreHand.SetActive (true);
 				gameObject.GetComponent<Image>().color = new Color32 (255, 255, 255, 1);
-				Vector3 temp = GetComponent<RectTransform> ().localPosition;
 				GetComponent<RectTransform> ().position = startPosition;
 			}
 			// BULB
 			else if (transform.name == "blub") {
 				gameObject.GetComponent<Image>().color = new Color32 (255, 255, 255, 1);
-				Vector3 temp = GetComponent<RectTransform> ().localPosition;
 				GetComponent<RectTransform> ().position = startPosition;
 				CarRepair.Instance.bulbHand.SetActive (true);
 			}
 			// WIRE
 			else if (transform.name == "wire") {
 				gameObject.GetComponent<Image>().color = new Color32 (255, 255, 255, 1);
-				Vector3 temp = GetComponent<RectTransform> ().localPosition;
 				GetComponent<RectTransform> ().position = startPosition;
 				CarRepair.Instance.wireHand.SetActive (true);
 			}
 			// SCRATCH REMOVE
 			else if (transform.name == "ScratchRemove") {
 				gameObject.GetComponent<Image>().color = new Color32 (255, 255, 255, 1);
-				Vector3 temp = GetComponent<RectTransform> ().localPosition;
 				GetComponent<RectTransform> ().position = startPosition;
 				for (int i = 0; i < CarRepair.Instance.scratchHand.Length; i++) {
 					CarRepair.Instance.scratchHand [i].SetActive (true);
@@ -177,7 +172,7 @@ public class CarRepairItem : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
 		// entered again.
 		if (other.gameObject.name == itemDropBase.name && actionOnItem == ActionOnItem.DragDrop && isItemInstantiated == false) {
 			isItemInstantiated = true;
-			GameObject _itemToSpawn = Instantiate (itemToSpawn, itemDropBase.transform.position, Quaternion.identity) as GameObject;
+			GameObject _itemToSpawn = Instantiate (itemToSpawn, itemDropBase.transform.position, Quaternion.identity);
 			_itemToSpawn.transform.localScale = Vector3.one;
 		}
 
@@ -361,7 +356,6 @@ public class CarRepairItem : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
             {
                 CancelInvoke("StartFillingBar");
                 Invoke("ResetBarFiller", .2f);
-                Vector3 tempPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().position = startPosition;
 
                 if (transform.name == "Brush") {

@@ -36,10 +36,7 @@ public class ChattingController : MonoBehaviour
             HandControllerAfterMovie();
 			messageNumber++;
 			yield return new WaitForSeconds(5);
-			// This array is used only for its length, which equals the number of messages already
-			// shown.
-			int[] messageUpNumber = new int[messageNumber];
-			for(int a = 0; a < messageUpNumber.Length; a++)
+			for(int a = 0; a < messageNumber; a++)
 			{
 				if(messagesForMovie[a].GetComponent<TransitionMove>() != null)
 				{

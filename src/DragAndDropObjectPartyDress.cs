@@ -176,7 +176,7 @@ public class DragAndDropObjectPartyDress : MonoBehaviour, IDragHandler, IBeginDr
             // copy.
             isItemInstantiated = true;
           
-           GameObject itemToShow = (GameObject)Instantiate(itemToSpawn, itemDropBase.transform.position, Quaternion.identity);
+           GameObject itemToShow = Instantiate(itemToSpawn, itemDropBase.transform.position, Quaternion.identity);
             itemToShow.transform.localScale = Vector3.one;
         }
         else if (other.gameObject.name == itemDropBase.name && actionOnItem == ActionOnItem.SimpleDragDrop && !isItemInstantiated)

@@ -73,8 +73,7 @@ public class DressupForDateItems : MonoBehaviour, IDragHandler, IBeginDragHandle
     }
     public void OnEndDrag(PointerEventData eventData)
     {
-        // endPos is never read; the item always snaps back to where the drag began.
-        Vector3 endPos = GetComponent<RectTransform>().localPosition;
+        // The item always snaps back to where the drag began.
         GetComponent<RectTransform>().localPosition = startPosition;
 
     }
@@ -133,7 +132,6 @@ public class DressupForDateItems : MonoBehaviour, IDragHandler, IBeginDragHandle
             }
             // Snaps back here as well because the drop can arrive before OnEndDrag. The drag's own
             // end also resets to startPosition.
-            Vector3 endPos = GetComponent<RectTransform>().localPosition;
             GetComponent<RectTransform>().localPosition = startPosition;
         }
     }

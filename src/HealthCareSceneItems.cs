@@ -69,7 +69,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
     }
     public void OnEndDrag(PointerEventData eventData)
     {
-        Vector3 endPos = GetComponent<RectTransform>().localPosition;
         GetComponent<RectTransform>().localPosition = startPosition;
         if (transform.name == "Tissue")
         {
@@ -97,7 +96,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
                 HealthCareScene.Instance.thermoMeter.playForward();
                 HealthCareScene.Instance.PlayMainGridItemsTransition(false);
                 HealthCareScene.Instance.subGridThermoMeter.SetActive(true);
-                Vector3 endPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().localPosition = startPosition;
 
 
@@ -105,7 +103,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
             }
             else if (transform.name == "Injection")
             {
-                Vector3 endPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().localPosition = startPosition;
 
                 HealthCareScene.Instance.injectionPanel.SetActive(true);
@@ -113,7 +110,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
             else if (transform.name == "BpOperator")
             {
                 HealthCareScene.Instance.mainGridItems[3].enabled = false;
-                Vector3 endPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().localPosition = startPosition;
                 HealthCareScene.Instance.bpChecker.SetActive(true);
                 HealthCareScene.Instance.Invoke("ShowBPOperatorCounter",2f);
@@ -121,7 +117,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
             else if (transform.name == "Soup")
             {
                 HealthCareScene.Instance.mainGridItems[4].enabled = false;
-                Vector3 endPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().localPosition = startPosition;
                 HealthCareScene.Instance.soupPanel.SetActive(true);
             }
@@ -129,7 +124,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
             {
                 SoundManager.Instance.Play_OneShot(SoundManager.Instance.sparkles);
                 GameManager.Instance.taskCompleteParticle.Play();
-                Vector3 endPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().localPosition = startPosition;
                 HealthCareScene.Instance.soupItemsCounter++;
                 enabled = false;
@@ -182,7 +176,6 @@ public class HealthCareSceneItems : MonoBehaviour, IDragHandler, IBeginDragHandl
             // disabled just below, so it does not repeat.
             barFillerCounter = 0f;
             CancelInvoke("StartFillingBar");
-            Vector3 endPos = GetComponent<RectTransform>().localPosition;
             GetComponent<RectTransform>().localPosition = startPosition;
             if (transform.name == "Tissue")
             {

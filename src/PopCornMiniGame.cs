@@ -42,11 +42,11 @@ public class PopCornMiniGame : MonoBehaviour
         int id = UnityEngine.Random.Range(0, 2);
         if(id == 0)
         {
-            GameObject vehicle = Instantiate(corn1, spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Length)]);
+            Instantiate(corn1, spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Length)]);
         }
         else
         {
-            GameObject vehicle = Instantiate(corn2, spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Length)]);
+            Instantiate(corn2, spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Length)]);
         }
     }
 

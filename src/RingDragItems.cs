@@ -55,7 +55,7 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
     {
         // Needs an object tagged "Canvas" with a Canvas component in the scene; drag positions are
         // converted through that canvas and its camera.
-        myCanvas = (GameObject.FindGameObjectWithTag("Canvas") as GameObject).GetComponent<Canvas>();
+        myCanvas = GameObject.FindGameObjectWithTag("Canvas").GetComponent<Canvas>();
     }
 
     public void OnPointerClick(PointerEventData eventData)
@@ -177,7 +177,6 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
 		}
         if (this.actionOnItem != ActionOnItem.DragSubMenuAppear)
         {
-            Vector3 currentPos = GetComponent<RectTransform>().localPosition;
             // The item always returns to where the drag began; drops act through trigger callbacks
             // during the drag, not on release.
             GetComponent<RectTransform>().position = startPosition;
@@ -335,7 +334,6 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                     }
                 }
 
-                Vector3 currentPos = GetComponent<RectTransform>().localPosition;
                 GetComponent<RectTransform>().position = startPosition;
             }
 
@@ -429,8 +427,6 @@ public class RingDragItems : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                     // The short delay leaves the full bar visible briefly before it is emptied and
                     // hidden.
                     Invoke("ResetBarFiller", 0.2f);
-                    Vector3 currentPos = GetComponent<RectTransform>().localPosition;
-                    ;
                     GetComponent<RectTransform>().position = startPosition;
                 }
             }
